@@ -1,0 +1,14 @@
+namespace LORRIFEN.Models
+{
+    /// <summary>
+    /// Account details returned by an Apple sign-in.
+    /// </summary>
+    public class AppleAccount
+    {
+        public string Email { get; set; }
+        public string Name { get; set; }
+        public string Token { get; set; }
+        public string RealUserStatus { get; set; }
+        public string UserId { get; set; }
+    }
+}

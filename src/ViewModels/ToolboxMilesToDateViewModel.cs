@@ -1,0 +1,83 @@
+using WordPressPCL.Models;
+using RestSharp;
+using System.Collections.ObjectModel;
+using System.Net.Http.Headers;
+using System.Net.Http.Json;
+using LORRIFEN.Services;
+using LORRIFEN.Models;
+using Newtonsoft.Json;
+using System.Text.Json;
+using LORRIFEN.Models.Toolbox;
+
+namespace LORRIFEN.ViewModels
+{
+    public class ToolboxMilesToDateViewModel : BaseViewModel
+    {
+        private HttpClient client;
+
+        public ToolboxMilesToDateViewModel()
+        {
+            Title = "Miles To Date";
+            MilesMonths = new ObservableCollection<MilesMonth>();
+            LoadMilesToDate = new Command(async () => await SetData());
+            SetData();
+
+        }
+
+        /// <summary>
+        /// IsFilling stops overlapping loads; it is reset once GetMilesToDate returns.
+        /// </summary>
+        private async Task SetData()
+        {
+            if (!IsFilling)
+            {
+                IsFilling = true;
+                IsBusy = true;
+                await GetMilesToDate();
+                IsBusy = false;
+                IsFilling = false;
+            }
+
+        }
+
+        public Command LoadMilesToDate { get; }
+        public ObservableCollection<MilesMonth> MilesMonths { get; set; }
+        bool IsFilling;
+        private async Task GetMilesToDate()
+        {
+
+            var token = Preferences.Get("Token", string.Empty);
+
+
+            try
+            {
+                MilesMonths.Clear();
+                client = new HttpClient();
+                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+
+
+                Uri uriCall = new Uri("https://fleetapi.example/api/DashUp/getmilestodate");
+
+
+                var response = await client.GetAsync(uriCall);
+                // The status code is not checked, so a failure body ends up in the catch and
+                // leaves the list empty.
+                var parsedData = System.Text.Json.JsonSerializer.Deserialize<List<MilesMonth>>(response.Content.ReadAsStringAsync().Result);
+
+                foreach (var monthMiles in parsedData)
+                {
+                    // Adds the year to the month text, for example "March" becomes "March 2024".
+                    monthMiles.month = monthMiles.month + " " + monthMiles.year;
+                    MilesMonths.Add(monthMiles);
+                }
+
+            }
+            catch (Exception e)
+            {
+                // Exceptions are swallowed and not logged.
+                var error = e.Message;
+            }
+
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using LORRIFEN.ViewModels;
+using Microsoft.Maui.Controls;
+
+namespace LORRIFEN.Views;
+
+public partial class LoginPage : ContentPage
+{
+	/// <summary>
+	/// Each page instance creates its own view model, so entered values aren't shared.
+	/// </summary>
+	public LoginPage()
+	{
+		InitializeComponent();
+		// Set after InitializeComponent so the XAML bindings resolve against this view model.
+		BindingContext = new LoginViewModel();
+	}
+}
