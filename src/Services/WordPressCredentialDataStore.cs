@@ -33,7 +33,7 @@ namespace LORRIFEN.Services
 				//Get user token
 				string token = Microsoft.Maui.Storage.Preferences.Get("Token", string.Empty);
 
-				var client = new RestClient(requestURL);
+				var client = new RestClient(ApiAddress.Resolve(requestURL));
 
 				var request = new RestRequest("WordPressCredentials", Method.Get);
 				request.AddHeader("Authorization", "Bearer " + token);

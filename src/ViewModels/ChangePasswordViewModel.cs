@@ -54,7 +54,7 @@ namespace LORRIFEN.ViewModels
 
                     client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", tempToken);
 
-                    Uri url = new Uri($"https://intranet-api.example/api/Authenticate/changepassword");
+                    Uri url = new Uri(ApiAddress.Resolve($"https://intranet-api.example/api/Authenticate/changepassword"));
                     HttpContent content = new StringContent(JsonConvert.SerializeObject(tempModel), Encoding.UTF8, "application/json");
                     var response = await client.PostAsync(url, content);
 

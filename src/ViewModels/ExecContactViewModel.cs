@@ -68,7 +68,7 @@ namespace LORRIFEN.ViewModels
                 // A missing token is sent as an empty bearer value.
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", tempToken);
 
-                Uri url = new Uri($"https://intranet-api.example/api/DashUp/getemployeecontacts?department=Exec");
+                Uri url = new Uri(LORRIFEN.Services.ApiAddress.Resolve($"https://intranet-api.example/api/DashUp/getemployeecontacts?department=Exec"));
                 var response = await client.GetAsync(url);
                 // Blocks on the read instead of awaiting it; the status code is not checked, so an
                 // error body goes to the deserializer.

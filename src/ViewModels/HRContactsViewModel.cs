@@ -67,7 +67,7 @@ namespace LORRIFEN.ViewModels
 
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", tempToken);
 
-                Uri url = new Uri($"https://intranet-api.example/api/DashUp/getemployeecontacts?department=HR");
+                Uri url = new Uri(LORRIFEN.Services.ApiAddress.Resolve($"https://intranet-api.example/api/DashUp/getemployeecontacts?department=HR"));
                 var response = await client.GetAsync(url);
                 // Blocks on the read instead of awaiting it; the status code is not checked, so an
                 // error body goes to the deserializer.

@@ -1,4 +1,3 @@
-using LORRIFEN.Extensions;
 using LORRIFEN.Models;
 using Microsoft.Maui.Controls;
 using System;
@@ -96,7 +95,7 @@ namespace LORRIFEN.ViewModels
                 return;
 
             // The post id is passed as the Id query value of the detail page.
-            await Shell.Current.GoToAsync($"{"NewsDetailPage"}?{nameof(NewsDetailViewModel.Id)}={item.id}");
+            await Shell.Current.GoToAsync($"{"NewsDetailPage"}?{nameof(NewsItemDetailViewModel.Id)}={item.id}");
         }
     }
 }

@@ -81,7 +81,7 @@ namespace LORRIFEN.ViewModels
                 ContactModels.Clear();
                 client = new HttpClient();
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", jwt);
-                var apiUri = new Uri("https://portal-api.example/api/DashUp/getemployeecontacts?department=Logistics");
+                var apiUri = new Uri(ApiAddress.Resolve("https://portal-api.example/api/DashUp/getemployeecontacts?department=Logistics"));
                 HttpResponseMessage responseMessage = await client.GetAsync(apiUri);
                 // Blocks on the read rather than awaiting it. The response body is JSON with a
                 // Contacts list.

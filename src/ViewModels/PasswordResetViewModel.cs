@@ -49,7 +49,7 @@ namespace LORRIFEN.ViewModels
 
                     // Escaped so that characters such as '@' or '+' in an email address survive in
                     // the query string.
-                    var apiUri = new Uri($"{"https://portal-api.example/api/Authenticate/passwordresettoken?userIdentification="}{Uri.EscapeDataString(UserIdentification)}");
+                    var apiUri = new Uri(ApiAddress.Resolve($"{"https://portal-api.example/api/Authenticate/passwordresettoken?userIdentification="}{Uri.EscapeDataString(UserIdentification)}"));
                     HttpResponseMessage responseMessage = await client.GetAsync(apiUri);
                     string responseBody = await responseMessage.Content.ReadAsStringAsync();
                     // Parsed before the status check, so both success and failure responses must

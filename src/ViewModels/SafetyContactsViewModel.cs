@@ -71,7 +71,7 @@ namespace LORRIFEN.ViewModels
                     ContactModels.Clear();
                 client = new HttpClient();
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", jwt);
-                var apiUri = new Uri("https://portal-api.example/api/DashUp/getemployeecontacts?department=Safety");
+                var apiUri = new Uri(ApiAddress.Resolve("https://portal-api.example/api/DashUp/getemployeecontacts?department=Safety"));
                 HttpResponseMessage responseMessage = await client.GetAsync(apiUri);
                 // Blocks on the body read. Malformed or unauthorized responses can yield a null
                 // list, which throws and is swallowed below, leaving the page empty.

@@ -1,5 +1,4 @@
 using Newtonsoft.Json.Linq;
-using LORRIFEN.API.Interfaces;
 using LORRIFEN.Models;
 using LORRIFEN.Services;
 using LORRIFEN.Views;

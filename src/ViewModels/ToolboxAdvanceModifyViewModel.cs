@@ -9,6 +9,7 @@ using System.Text.Json;
 using System.Text;
 using static System.Net.WebRequestMethods;
 using LORRIFEN.Models.Toolbox;
+using Advance = LORRIFEN.Models.Toolbox.Advance;
 
 namespace LORRIFEN.ViewModels
 {
@@ -155,7 +156,7 @@ namespace LORRIFEN.ViewModels
                             client = new HttpClient();
                             client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
 
-                            Uri uriCall = new Uri(@"https://fleetapi.example/api/DashUp/submitadvance");
+                            Uri uriCall = new Uri(ApiAddress.Resolve(@"https://fleetapi.example/api/DashUp/submitadvance"));
 
                             var content = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(advance), Encoding.UTF8, "application/json");
 
@@ -249,7 +250,7 @@ namespace LORRIFEN.ViewModels
 
 
 
-                    Uri uriCall = new Uri(@"https://fleetapi.example/api/DashUp/getadvance");
+                    Uri uriCall = new Uri(ApiAddress.Resolve(@"https://fleetapi.example/api/DashUp/getadvance"));
 
 
 

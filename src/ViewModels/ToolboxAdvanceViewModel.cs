@@ -9,6 +9,7 @@ using Newtonsoft.Json;
 using System.Text.Json;
 using System.Text;
 using LORRIFEN.Models.Toolbox;
+using Advance = LORRIFEN.Models.Toolbox.Advance;
 using System.Diagnostics;
 
 namespace LORRIFEN.ViewModels
@@ -62,7 +63,7 @@ namespace LORRIFEN.ViewModels
                     client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
 
 
-                    Uri uriCall = new Uri($"{url}DashUp/getadvances");
+                    Uri uriCall = new Uri(ApiAddress.Resolve($"{url}DashUp/getadvances"));
 
 
 
@@ -173,7 +174,7 @@ namespace LORRIFEN.ViewModels
                         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
 
 
-                        Uri uriCall = new Uri($"{url}DashUp/clearadvance");
+                        Uri uriCall = new Uri(ApiAddress.Resolve($"{url}DashUp/clearadvance"));
                         var content = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(advance), Encoding.UTF8, "application/json");
                         HttpResponseMessage response = null;
 

@@ -57,7 +57,7 @@ namespace LORRIFEN.ViewModels
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
 
 
-                Uri uriCall = new Uri("https://fleetapi.example/api/DashUp/getmilestodateOO");
+                Uri uriCall = new Uri(ApiAddress.Resolve("https://fleetapi.example/api/DashUp/getmilestodateOO"));
 
 
                 var response = await client.GetAsync(uriCall);

@@ -56,7 +56,7 @@ namespace LORRIFEN.ViewModels
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
 
 
-                Uri uriCall = new Uri("https://fleetapi.example/api/DashUp/getmilestodate");
+                Uri uriCall = new Uri(ApiAddress.Resolve("https://fleetapi.example/api/DashUp/getmilestodate"));
 
 
                 var response = await client.GetAsync(uriCall);

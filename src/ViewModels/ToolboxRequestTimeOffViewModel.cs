@@ -145,7 +145,7 @@ namespace LORRIFEN.ViewModels
                     client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
 
 
-                    Uri uriCall = new Uri($"{url}DashUp/submittimeoff");
+                    Uri uriCall = new Uri(ApiAddress.Resolve($"{url}DashUp/submittimeoff"));
 
                     var content = new StringContent(JsonConvert.SerializeObject(newTimeOff), Encoding.UTF8, "application/json");
 
@@ -207,7 +207,7 @@ namespace LORRIFEN.ViewModels
                 var token = Preferences.Get("Token", string.Empty);
                 client = new HttpClient();
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
-                Uri uriCall = new Uri($"{url}DashUp/getVacationPay");
+                Uri uriCall = new Uri(ApiAddress.Resolve($"{url}DashUp/getVacationPay"));
 
 
                 var response = await client.GetAsync(uriCall);

@@ -77,7 +77,7 @@ namespace LORRIFEN.ViewModels
 
 
 
-                Uri uriCall = new Uri(@"https://fleetapi.example/api/DashUp/gettimeoffdata");
+                Uri uriCall = new Uri(ApiAddress.Resolve(@"https://fleetapi.example/api/DashUp/gettimeoffdata"));
 
 
                 var response = await client.GetAsync(uriCall);

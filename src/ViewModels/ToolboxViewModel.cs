@@ -134,7 +134,7 @@ namespace LORRIFEN.ViewModels
                 // The bearer token comes from stored preferences; with none saved an empty token
                 // is sent.
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
-                Uri uri = new Uri(URL_BASE + "api/DashUp/gettrackdowndata");
+                Uri uri = new Uri(ApiAddress.Resolve(URL_BASE + "api/DashUp/gettrackdowndata"));
 
                 //Deserializing recieved data
                 var result = Newtonsoft.Json.JsonConvert.DeserializeObject<TrackdownList>((await client.GetAsync(uri)).Content.ReadAsStringAsync().Result);

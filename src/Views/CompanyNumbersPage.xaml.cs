@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using LORRIFEN.ViewModels;
 
 namespace LORRIFEN.Views;
@@ -14,5 +15,26 @@ public partial class CompanyNumbersPage : ContentPage
 
         // set a NEW instance so it always starts fresh
         BindingContext = new CompanyNumbersViewModel();
+    }
+
+    protected override bool OnBackButtonPressed()
+    {
+        Debug.WriteLine("Page BackButtonPressed");
+        
+        return base.OnBackButtonPressed();
+    }
+
+    protected override void OnAppearing()
+    {
+        Debug.WriteLine("Page OnAppearing");
+        
+        base.OnAppearing();
+    }
+
+    protected override void OnDisappearing()
+    {
+        Debug.WriteLine("Page OnDisappearing");
+        
+        base.OnDisappearing();
     }
 }

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Microsoft.Maui.Controls;
+using LORRIFEN.Models;
+
+namespace LORRIFEN.Services
+{
+    class NewsCategoryDataStore : IDataStore<NewsCategory>
+    {
+        /// <summary>
+        /// The WordPress client is the one the news store builds and keeps.
+        /// </summary>
+        NewsDataStore NewsStore => (NewsDataStore)DependencyService.Get<IDataStore<NewsPost>>();
+        List<NewsCategory> cachedCategories;
+
+        public Task<bool> AddItemAsync(NewsCategory item)
+        {
+            throw new NotImplementedException();
+        }
+
+        public Task<bool> DeleteItemAsync(string id)
+        {
+            throw new NotImplementedException();
+        }
+
+        public Task<NewsCategory> GetItemAsync(string id)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Categories are fetched once and reused until forceRefresh is passed.
+        /// </summary>
+        public async Task<IEnumerable<NewsCategory>> GetItemsAsync(bool forceRefresh = false)
+        {
+            if (cachedCategories == null || forceRefresh)
+            {
+                cachedCategories = new List<NewsCategory>();
+                var client = await NewsStore.CreateWordPressClient();
+                foreach (var category in await client.Categories.GetAllAsync(false, true))
+                {
+                    cachedCategories.Add(new NewsCategory { id = category.Id, name = category.Name, description = category.Description });
+                }
+            }
+            return cachedCategories;
+        }
+
+        public Task<bool> UpdateItemAsync(NewsCategory item)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using WordPressPCL;
+using WordPressPCL.Models;
+using Microsoft.Maui.Controls;
+using LORRIFEN.Models;
+
+namespace LORRIFEN.Services
+{
+    class NewsDataStore : IDataStore<NewsPost>
+    {
+        public IDataStore<WordPressCredentials> WordPressCredentialsDataStore => DependencyService.Get<IDataStore<WordPressCredentials>>();
+        public IDataStore<NewsTag> NewsTagDataStore => DependencyService.Get<IDataStore<NewsTag>>();
+        WordPressClient _client;
+
+        /// <summary>
+        /// Returns the shared client, building a new one only when none exists yet or its JWT is no
+        /// longer valid.
+        /// </summary>
+        internal async Task<WordPressClient> CreateWordPressClient()
+        {
+            if (_client == null || (!await _client.Auth.IsValidJWTokenAsync()))
+            {
+                var credentials = await WordPressCredentialsDataStore.GetItemAsync("");
+                _client = new WordPressClient(credentials.clientPath, "wp/v2/");
+                await _client.Auth.RequestJWTokenAsync(credentials.user, credentials.password);
+            }
+            return _client;
+        }
+        List<NewsPost> cachedPosts;
+
+        public Task<bool> AddItemAsync(NewsPost item)
+        {
+            throw new NotImplementedException();
+        }
+
+        public Task<bool> DeleteItemAsync(string id)
+        {
+            throw new NotImplementedException();
+        }
+
+        public async Task<NewsPost> GetItemAsync(string id)
+        {
+            var client = await CreateWordPressClient();
+            return await ToNewsPost(await client.Posts.GetByIDAsync(id, true, true));
+        }
+
+        /// <summary>
+        /// Posts are fetched once and reused until forceRefresh is passed.
+        /// </summary>
+        public async Task<IEnumerable<NewsPost>> GetItemsAsync(bool forceRefresh = false)
+        {
+            if (cachedPosts == null || forceRefresh)
+            {
+                cachedPosts = new List<NewsPost>();
+                var client = await CreateWordPressClient();
+                foreach (var post in await client.Posts.GetAllAsync(true, true))
+                {
+                    cachedPosts.Add(await ToNewsPost(post));
+                }
+            }
+            return cachedPosts;
+        }
+
+        /// <summary>
+        /// Title and excerpt become plain text for Labels; content stays HTML for the WebView.
+        /// </summary>
+        async Task<NewsPost> ToNewsPost(Post post)
+        {
+            var tags = await NewsTagDataStore.GetItemsAsync();
+            return new NewsPost
+            {
+                id = post.Id,
+                title = PlainText(post.Title?.Rendered),
+                excerpt = PlainText(post.Excerpt?.Rendered),
+                content = post.Content?.Rendered,
+                categories = (post.Categories ?? new List<int>()).ToArray(),
+                tags = tags.Where(x => post.Tags != null && post.Tags.Contains(x.id)).ToList(),
+                sticky = post.Sticky,
+                date = post.Date,
+                Author = post.Embedded?.Author?.FirstOrDefault()?.Name,
+                FeatureMediaLink = post.Embedded?.WpFeaturedmedia?.FirstOrDefault()?.SourceUrl,
+                css = ""
+            };
+        }
+
+        static string PlainText(string html)
+        {
+            return WebUtility.HtmlDecode(Regex.Replace(html ?? "", "<[^>]*>", "")).Trim();
+        }
+
+        public Task<bool> UpdateItemAsync(NewsPost item)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
