@@ -138,6 +138,8 @@ public static class CompanyApiServer
             var user = Me(http);
             request["status"] = "Pending";
             request["description"] ??= "Time Off";
+            if (request["vacationPay"] is JsonObject pay)
+                pay["visible"] = pay["vacationPayRequest"]?.GetValue<decimal>() > 0;
             lock (gate)
             {
                 if (user["timeOff"] == null)

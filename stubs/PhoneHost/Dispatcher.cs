@@ -35,7 +35,7 @@ class MainThread : IDispatcher, IDispatcherProvider
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine($"!! {ex.GetType().Name}: {ex.Message}");
+                Console.Error.WriteLine($"!! {ex.GetType().Name}: {ex.Message}{(Environment.GetEnvironmentVariable("PHONEHOST_TRACE") != null ? ex.StackTrace : "")}");
             }
             Touch();
             Interlocked.Decrement(ref _running);
@@ -61,7 +61,7 @@ class MainThread : IDispatcher, IDispatcherProvider
     public IDispatcher GetForCurrentThread() => this;
 
     /// <summary>Waits until nothing has run, been queued or been awaited over HTTP for a moment.</summary>
-    public void WaitIdle(int quietMilliseconds = 150)
+    public void WaitIdle(int quietMilliseconds = 300)
     {
         var limit = Stopwatch.StartNew();
         while (limit.Elapsed < TimeSpan.FromSeconds(30))

@@ -56,13 +56,15 @@ public class Phone
     }
 
     /// <summary>The page in view; Shell creates a tab's page only when the platform asks for it.</summary>
-    public Page CurrentPage => Get(() =>
+    public Page CurrentPage => Get(PresentedPage);
+
+    static Page PresentedPage()
     {
         var content = Shell.Current?.CurrentItem?.CurrentItem?.CurrentItem;
         if (content != null && ((IShellContentController)content).Page == null)
             ((IShellContentController)content).GetOrCreateContent();
         return Shell.Current?.CurrentPage;
-    });
+    }
 
     /// <summary>A page that comes into view, or back into view, gets its Appearing.</summary>
     void Settle()
@@ -80,11 +82,16 @@ public class Phone
     }
 
     /// <summary>The current page as text: title, tab bar, and its visible elements in order.</summary>
-    public string Screen() => Get(() =>
+    public string Screen()
+    {
+        Settle();
+        return Get(() => Describe(PresentedPage()));
+    }
+
+    string Describe(Page page)
     {
         _elements.Clear();
         var text = new StringBuilder();
-        var page = Shell.Current.CurrentPage;
         text.AppendLine($"=== {page.Title} ===");
         var section = Shell.Current.CurrentItem.CurrentItem;
         if (Shell.Current.CurrentItem.Items.Count > 1 && section.Stack.Count <= 1)
@@ -92,7 +99,7 @@ public class Phone
         if (page is ContentPage contentPage)
             Describe(contentPage.Content, text, "");
         return text.ToString();
-    });
+    }
 
     void Describe(object node, StringBuilder text, string indent)
     {
