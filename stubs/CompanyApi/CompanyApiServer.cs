@@ -112,23 +112,27 @@ public static class CompanyApiServer
         app.MapGet("/api/DashUp/gettrackdowndata", (HttpContext http) =>
             Json(new JsonObject { ["trailerList"] = (Me(http)["trailers"] ?? new JsonArray()).DeepClone() }));
 
-        app.MapGet("/api/DashUp/getmilestodate", (HttpContext http) => Json((Me(http)["miles"] ?? new JsonArray()).DeepClone()));
+        // Miles, vacation pay and time off are a driver's: a user with no driver record has none.
+        IResult Driver(HttpContext http, Func<JsonObject, IResult> answer) =>
+            string.IsNullOrEmpty(Str(Me(http), "driverID")) ? Results.NotFound(new { message = "No driver record for this user." }) : answer(Me(http));
+
+        app.MapGet("/api/DashUp/getmilestodate", (HttpContext http) => Driver(http, user => Json((user["miles"] ?? new JsonArray()).DeepClone())));
 
         app.MapGet("/api/DashUp/getmilestodateOO", (HttpContext http) => Json((Me(http)["tractorMiles"] ?? new JsonArray()).DeepClone()));
 
-        app.MapGet("/api/DashUp/getVacationPay", (HttpContext http) => Json((Me(http)["vacationPay"] ?? new JsonObject()).DeepClone()));
+        app.MapGet("/api/DashUp/getVacationPay", (HttpContext http) => Driver(http, user => Json((user["vacationPay"] ?? new JsonObject()).DeepClone())));
 
-        app.MapGet("/api/DashUp/gettimeoffdata", (HttpContext http) =>
+        app.MapGet("/api/DashUp/gettimeoffdata", (HttpContext http) => Driver(http, user =>
         {
             lock (gate)
             {
-                var list = (Me(http)["timeOff"] ?? new JsonArray()).AsArray()
+                var list = (user["timeOff"] ?? new JsonArray()).AsArray()
                     .OrderByDescending(t => t["startDate"].GetValue<DateTime>()).Select(t => t.DeepClone()).ToList();
                 foreach (var t in list)
                     t["dateRange"] = $"{t["startDate"].GetValue<DateTime>():MMM dd, yyyy} - {t["endDate"].GetValue<DateTime>():MMM dd, yyyy}";
                 return Json(new JsonArray(list.ToArray()));
             }
-        });
+        }));
 
         app.MapPost("/api/DashUp/submittimeoff", async (HttpContext http) =>
         {

@@ -73,6 +73,21 @@ class MainThread : IDispatcher, IDispatcherProvider
         }
     }
 
+    /// <summary>Runs an action on the main thread and waits for that action alone.</summary>
+    public void Invoke(Action action)
+    {
+        using var done = new ManualResetEventSlim();
+        Exception error = null;
+        Dispatch(() =>
+        {
+            try { action(); } catch (Exception ex) { error = ex; }
+            done.Set();
+        });
+        done.Wait();
+        if (error != null)
+            throw error;
+    }
+
     /// <summary>Runs an action on the main thread and waits for the app to go idle.</summary>
     public void Run(Action action)
     {

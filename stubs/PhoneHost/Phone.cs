@@ -51,7 +51,7 @@ public class Phone
     public T Get<T>(Func<T> read)
     {
         T value = default;
-        _main.Run(() => value = read());
+        _main.Invoke(() => value = read());
         return value;
     }
 
@@ -96,6 +96,9 @@ public class Phone
         var section = Shell.Current.CurrentItem.CurrentItem;
         if (Shell.Current.CurrentItem.Items.Count > 1 && section.Stack.Count <= 1)
             text.AppendLine("Tabs: " + string.Join(" | ", Shell.Current.CurrentItem.Items.Select(s => s == section ? $"[{s.Title}]" : s.Title)));
+        // A title bar that holds more than the page's title label is shown too.
+        if (Shell.GetTitleView(page) is View titleView and not Label)
+            Describe(titleView, text, "");
         if (page is ContentPage contentPage)
             Describe(contentPage.Content, text, "");
         return text.ToString();
