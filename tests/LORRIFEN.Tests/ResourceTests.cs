@@ -22,6 +22,7 @@ public class ResourceTests
         var folders = App.Tap("Documents");
         Assert.True(folders.IndexOf("<Pay Stubs>") < folders.IndexOf("<reviews>"));
         Assert.True(folders.IndexOf("<reviews>") < folders.IndexOf("<2025 Tax>"));
+        Assert.DoesNotContain("<Reviews>", folders);
 
         var stubs = App.Tap("Pay Stubs");
         Assert.True(stubs.IndexOf("Pay Stub November") < stubs.IndexOf("Pay Stub October"));
