@@ -9,9 +9,9 @@ namespace LORRIFEN.Services
     class NewsCategoryDataStore : IDataStore<NewsCategory>
     {
         /// <summary>
-        /// The WordPress client is the one the news store builds and keeps.
+        /// The WordPress client is the one the tag store builds and keeps.
         /// </summary>
-        NewsDataStore NewsStore => (NewsDataStore)DependencyService.Get<IDataStore<NewsPost>>();
+        NewsTagsDataStore TagStore => (NewsTagsDataStore)DependencyService.Get<IDataStore<NewsTag>>();
         List<NewsCategory> cachedCategories;
 
         public Task<bool> AddItemAsync(NewsCategory item)
@@ -37,7 +37,7 @@ namespace LORRIFEN.Services
             if (cachedCategories == null || forceRefresh)
             {
                 cachedCategories = new List<NewsCategory>();
-                var client = await NewsStore.CreateWordPressClient();
+                var client = await TagStore.CreateWordPressClient();
                 foreach (var category in await client.Categories.GetAllAsync(false, true))
                 {
                     cachedCategories.Add(new NewsCategory { id = category.Id, name = category.Name, description = category.Description });

@@ -13,24 +13,12 @@ namespace LORRIFEN.Services
 {
     class NewsDataStore : IDataStore<NewsPost>
     {
-        public IDataStore<WordPressCredentials> WordPressCredentialsDataStore => DependencyService.Get<IDataStore<WordPressCredentials>>();
         public IDataStore<NewsTag> NewsTagDataStore => DependencyService.Get<IDataStore<NewsTag>>();
-        WordPressClient _client;
 
         /// <summary>
-        /// Returns the shared client, building a new one only when none exists yet or its JWT is no
-        /// longer valid.
+        /// The WordPress client is the one the tag store builds and keeps.
         /// </summary>
-        internal async Task<WordPressClient> CreateWordPressClient()
-        {
-            if (_client == null || (!await _client.Auth.IsValidJWTokenAsync()))
-            {
-                var credentials = await WordPressCredentialsDataStore.GetItemAsync("");
-                _client = new WordPressClient(credentials.clientPath, "wp/v2/");
-                await _client.Auth.RequestJWTokenAsync(credentials.user, credentials.password);
-            }
-            return _client;
-        }
+        Task<WordPressClient> CreateWordPressClient() => ((NewsTagsDataStore)NewsTagDataStore).CreateWordPressClient();
         List<NewsPost> cachedPosts;
 
         public Task<bool> AddItemAsync(NewsPost item)

@@ -18,7 +18,7 @@ namespace LORRIFEN.Services
         /// Returns the shared client, building a new one only when none exists yet or its JWT is no
         /// longer valid.
         /// </summary>
-        async Task<WordPressClient> CreateWordPressClient()
+        internal async Task<WordPressClient> CreateWordPressClient()
         {
             if (_client == null || (!await _client.Auth.IsValidJWTokenAsync()))
             {
