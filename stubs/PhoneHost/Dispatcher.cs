@@ -11,6 +11,7 @@ class MainThread : IDispatcher, IDispatcherProvider
     readonly Thread _thread;
     int _running;
     int _requestsInFlight;
+    int _delayed;
     long _lastActivity = Environment.TickCount64;
 
     public MainThread()
@@ -53,7 +54,8 @@ class MainThread : IDispatcher, IDispatcherProvider
 
     public bool DispatchDelayed(TimeSpan delay, Action action)
     {
-        Task.Delay(delay).ContinueWith(_ => Dispatch(action));
+        Interlocked.Increment(ref _delayed);
+        Task.Delay(delay).ContinueWith(_ => { Dispatch(action); Interlocked.Decrement(ref _delayed); });
         return true;
     }
 
@@ -67,7 +69,7 @@ class MainThread : IDispatcher, IDispatcherProvider
         while (limit.Elapsed < TimeSpan.FromSeconds(30))
         {
             Thread.Sleep(20);
-            if (_queue.Count == 0 && _running == 0 && _requestsInFlight == 0
+            if (_queue.Count == 0 && _running == 0 && _requestsInFlight == 0 && _delayed == 0
                 && Environment.TickCount64 - Interlocked.Read(ref _lastActivity) > quietMilliseconds)
                 return;
         }

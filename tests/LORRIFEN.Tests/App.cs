@@ -30,17 +30,26 @@ static class App
     public static string Relaunch()
     {
         Phone.Start();
-        return Phone.Screen();
+        return Settled();
     }
 
     /// <summary>Signs out, relaunches and signs in through the login page.</summary>
     public static string SignIn(string username, string password)
     {
         Phone.Run(() => Preferences.Default.Clear());
-        Relaunch();
+        WaitFor(Relaunch(), "<Sign In>");
         Type("Username", username);
         Type("Password", password);
-        return Tap("Sign In");
+        Tap("Sign In");
+        return WaitFor(Settled(), "=== News ===", "Incorrect", "Please enter", "Error signing in");
+    }
+
+    /// <summary>Reads the screen until it shows one of these texts, for what ends after a slow call.</summary>
+    public static string WaitFor(string screen, params string[] texts)
+    {
+        for (var tries = 0; tries < 50 && !texts.Any(screen.Contains); tries++)
+            screen = Settled();
+        return screen;
     }
 
     static int Number(string screen, string pattern)
@@ -50,10 +59,26 @@ static class App
         return int.Parse(match.Groups[1].Value);
     }
 
+    /// <summary>The screen once two reads in a row agree, for a machine slower than the host's idle wait.</summary>
+    static string Settled()
+    {
+        var screen = Phone.Screen();
+        for (var tries = 0; tries < 20; tries++)
+        {
+            Thread.Sleep(150);
+            Phone.Run(() => { });
+            var again = Phone.Screen();
+            if (again == screen)
+                break;
+            screen = again;
+        }
+        return screen;
+    }
+
     public static string Tap(string button)
     {
         Phone.Command(Number(Phone.Screen(), $"<{Regex.Escape(button)}>").ToString());
-        return Phone.Screen();
+        return Settled();
     }
 
     /// <summary>Taps the tap target of the list item that shows this text.</summary>
@@ -69,13 +94,13 @@ static class App
     public static string Type(string placeholder, string text)
     {
         Phone.Command($"type {Number(Phone.Screen(), $@"\[{Regex.Escape(placeholder)}:")} {text}");
-        return Phone.Screen();
+        return Settled();
     }
 
     public static string Do(string command)
     {
         Phone.Command(command);
-        return Phone.Screen();
+        return Settled();
     }
 
     /// <summary>What the phone's launcher and mail app were handed while the action ran.</summary>

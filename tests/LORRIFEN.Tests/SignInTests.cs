@@ -16,7 +16,7 @@ public class SignInTests
     public void Relaunch_StaysSignedIn()
     {
         App.SignIn("jane.driver", "Driver2026");
-        Assert.Contains("=== News ===", App.Relaunch());
+        Assert.Contains("=== News ===", App.WaitFor(App.Relaunch(), "=== News ==="));
     }
 
     [Fact]
