@@ -234,12 +234,12 @@ public class Phone
     }
 
     static RefreshView FindRefresh(Element element) =>
-        element as RefreshView ?? element?.LogicalChildrenInternalView().Select(FindRefresh).FirstOrDefault(x => x != null);
+        element as RefreshView ?? element?.Contents().Select(FindRefresh).FirstOrDefault(x => x != null);
 }
 
 static class ElementExtensions
 {
-    public static IEnumerable<Element> LogicalChildrenInternalView(this Element element) => element switch
+    public static IEnumerable<Element> Contents(this Element element) => element switch
     {
         ContentPage page => new[] { page.Content },
         ScrollView scroll => new[] { scroll.Content },
