@@ -36,7 +36,7 @@ class MainThread : IDispatcher, IDispatcherProvider
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine($"!! {ex.GetType().Name}: {ex.Message}{(Environment.GetEnvironmentVariable("PHONEHOST_TRACE") != null ? ex.StackTrace : "")}");
+                Console.Error.WriteLine($"!! {ex.GetType().Name}: {ex.Message}");
             }
             Touch();
             Interlocked.Decrement(ref _running);

@@ -20,8 +20,6 @@ public class Phone
         Platform.Install(dataFolder, platform, output);
     }
 
-    public Shell Shell => Shell.Current;
-
     /// <summary>CreateMauiApp, the IApplication from its services, CreateWindow.</summary>
     public void Start()
     {
