@@ -17,7 +17,14 @@ public class Phone
     {
         _output = output;
         DispatcherProvider.SetCurrent(_main);
-        Platform.Install(dataFolder, platform, output);
+        PhoneHost.Platform.Install(dataFolder, platform, output);
+    }
+
+    /// <summary>The platform the phone plays, as --platform sets it.</summary>
+    public DevicePlatform Platform
+    {
+        get => DeviceInfo.Current.Platform;
+        set => ((PhoneDeviceInfo)DeviceInfo.Current).Platform = value;
     }
 
     /// <summary>CreateMauiApp, the IApplication from its services, CreateWindow.</summary>

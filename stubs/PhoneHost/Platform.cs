@@ -93,7 +93,7 @@ class PhoneDeviceInfo(DevicePlatform platform) : IDeviceInfo
     public string Name => "PhoneHost";
     public string VersionString => "1.0";
     public Version Version => new(1, 0);
-    public DevicePlatform Platform => platform;
+    public DevicePlatform Platform { get; set; } = platform;
     public DeviceIdiom Idiom => DeviceIdiom.Phone;
     public DeviceType DeviceType => DeviceType.Virtual;
 }

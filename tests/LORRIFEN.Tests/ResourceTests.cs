@@ -32,4 +32,51 @@ public class ResourceTests
         Assert.EndsWith("Pay_Stub_November.pdf", path);
         Assert.Equal("%PDF-1.4 Pay Stub November\n", File.ReadAllText(path));
     }
+
+    [Fact]
+    public void Documents_AfterALogOut_AreTheNextUsersOwn()
+    {
+        App.SignIn("jane.driver", "Driver2026");
+        App.Do("tab More");
+        Assert.Contains("<Pay Stubs>", App.Tap("Documents"));
+        App.Do("back");
+        App.Tap("Settings");
+        App.WaitFor(App.Tap("Log Out"), "<Sign In>");
+        App.Type("Username", "omar.owner");
+        App.Type("Password", "Owner2026");
+        App.WaitFor(App.Tap("Sign In"), "=== News ===");
+        App.Do("tab More");
+        App.Do("back");
+        var folders = App.Tap("Documents");
+        Assert.Contains("<Settlements>", folders);
+        Assert.DoesNotContain("<Pay Stubs>", folders);
+    }
+
+    [Fact]
+    public void Documents_OnAnIPhone_ShowInTheAppAndDownload()
+    {
+        App.Phone.Platform = DevicePlatform.iOS;
+        try
+        {
+            App.SignIn("jane.driver", "Driver2026");
+            App.Do("tab More");
+            App.Tap("Documents");
+            App.Tap("Pay Stubs");
+            Assert.Matches(@"WebView: \S+Pay_Stub_November\.pdf", App.TapItem("Pay Stub November"));
+            Assert.Matches(@">> Launcher opens file \S+Pay_Stub_November\.pdf \(27 bytes\)", App.Printed(() => App.Tap("Download")));
+        }
+        finally
+        {
+            App.Phone.Platform = DevicePlatform.Android;
+        }
+    }
+
+    [Fact]
+    public void HRPage_JobPostingsAndReferral_OpenTheirAddresses()
+    {
+        App.SignIn("jane.driver", "Driver2026");
+        App.Do("tab HR");
+        Assert.Contains(">> Launcher opens https://online.adp.com/signin/v1/?APPID=WFNPortal", App.Printed(() => App.Tap("Job Postings")));
+        Assert.Contains(">> Launcher opens https://forms.office.com/Pages/ResponsePage.aspx?id=FORM_ID_PLACEHOLDER", App.Printed(() => App.Tap("Refer a Driver")));
+    }
 }
