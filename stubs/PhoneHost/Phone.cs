@@ -155,17 +155,8 @@ public class Phone
             case ItemsView list:
                 DescribeItems(list, text, indent);
                 break;
-            case ScrollView scroll:
-                Describe(scroll.Content, text, indent);
-                break;
-            case ContentView content:
-                Describe(content.Content, text, indent);
-                break;
-            case Border border:
-                Describe(border.Content, text, indent);
-                break;
-            case Layout layout:
-                foreach (var child in layout.Children)
+            default:
+                foreach (var child in view.Contents())
                     Describe(child, text, indent);
                 break;
         }
@@ -249,6 +240,7 @@ static class ElementExtensions
         ContentPage page => new[] { page.Content },
         ScrollView scroll => new[] { scroll.Content },
         ContentView content => new[] { content.Content },
+        Border border => new[] { border.Content },
         Layout layout => layout.Children.OfType<Element>(),
         _ => Array.Empty<Element>()
     };

@@ -38,6 +38,12 @@ static class App
     {
         Phone.Run(() => Preferences.Default.Clear());
         WaitFor(Relaunch(), "<Sign In>");
+        return SignInHere(username, password);
+    }
+
+    /// <summary>Signs in on the login page in view.</summary>
+    public static string SignInHere(string username, string password)
+    {
         Type("Username", username);
         Type("Password", password);
         Tap("Sign In");

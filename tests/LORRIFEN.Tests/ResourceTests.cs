@@ -42,9 +42,7 @@ public class ResourceTests
         App.Do("back");
         App.Tap("Settings");
         App.WaitFor(App.Tap("Log Out"), "<Sign In>");
-        App.Type("Username", "omar.owner");
-        App.Type("Password", "Owner2026");
-        App.WaitFor(App.Tap("Sign In"), "=== News ===");
+        App.SignInHere("omar.owner", "Owner2026");
         App.Do("tab More");
         App.Do("back");
         var folders = App.Tap("Documents");
