@@ -25,7 +25,7 @@ namespace LORRIFEN
             }
             else if (DeviceInfo.Current.Platform == DevicePlatform.iOS)
             {
-                await Shell.Current.GoToAsync($"{"DocumentRenderPage"}?{nameof(DocumentRenderViewModel.Uri)}={filePath}");
+                await Shell.Current.GoToAsync($"{"DocumentRenderPage"}?{nameof(DocumentRenderViewModel.Uri)}={Uri.EscapeDataString(filePath)}");
             }
         }
     }

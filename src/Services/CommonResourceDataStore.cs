@@ -29,13 +29,13 @@ namespace LORRIFEN.Services
         }
 
         /// <summary>
-        /// Resources are fetched once and reused until forceRefresh is passed.
+        /// Resources are fetched once and reused until forceRefresh is passed; a failed fetch
+        /// keeps the last list.
         /// </summary>
         public async Task<IEnumerable<CommonResourceInfo>> GetItemsAsync(bool forceRefresh = false)
         {
             if (cachedResources == null || forceRefresh)
             {
-                cachedResources = new List<CommonResourceInfo>();
                 var client = new HttpClient();
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", string.Empty));
                 var response = await client.GetAsync(new Uri(ApiAddress.Resolve("https://mobileapi.example/api/CommonResources")));

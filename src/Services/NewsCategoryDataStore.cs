@@ -30,18 +30,20 @@ namespace LORRIFEN.Services
         }
 
         /// <summary>
-        /// Categories are fetched once and reused until forceRefresh is passed.
+        /// Categories are fetched once and reused until forceRefresh is passed; they are cached
+        /// only once all of them are fetched.
         /// </summary>
         public async Task<IEnumerable<NewsCategory>> GetItemsAsync(bool forceRefresh = false)
         {
             if (cachedCategories == null || forceRefresh)
             {
-                cachedCategories = new List<NewsCategory>();
+                var categories = new List<NewsCategory>();
                 var client = await TagStore.CreateWordPressClient();
                 foreach (var category in await client.Categories.GetAllAsync(false, true))
                 {
-                    cachedCategories.Add(new NewsCategory { id = category.Id, name = category.Name, description = category.Description });
+                    categories.Add(new NewsCategory { id = category.Id, name = category.Name, description = category.Description });
                 }
+                cachedCategories = categories;
             }
             return cachedCategories;
         }

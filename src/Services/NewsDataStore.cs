@@ -38,18 +38,20 @@ namespace LORRIFEN.Services
         }
 
         /// <summary>
-        /// Posts are fetched once and reused until forceRefresh is passed.
+        /// Posts are fetched once and reused until forceRefresh is passed; they are cached only
+        /// once all of them are fetched.
         /// </summary>
         public async Task<IEnumerable<NewsPost>> GetItemsAsync(bool forceRefresh = false)
         {
             if (cachedPosts == null || forceRefresh)
             {
-                cachedPosts = new List<NewsPost>();
+                var posts = new List<NewsPost>();
                 var client = await CreateWordPressClient();
                 foreach (var post in await client.Posts.GetAllAsync(true, true))
                 {
-                    cachedPosts.Add(await ToNewsPost(post));
+                    posts.Add(await ToNewsPost(post));
                 }
+                cachedPosts = posts;
             }
             return cachedPosts;
         }

@@ -52,9 +52,10 @@ namespace LORRIFEN.Services
             // Tags are fetched once and reused until forceRefresh is passed.
             if (cachedTags == null || forceRefresh)
             {
-                // The list is assigned before fetching, so if the fetch throws, later calls
-                // without forceRefresh return this empty list.
-                cachedTags = new List<NewsTag>();
+                // The tags are cached only once the whole list is fetched, so a failed fetch
+                // keeps the last list (or none, and the next call fetches again), and a call
+                // made meanwhile never gets a part of the list.
+                var fetchedTags = new List<NewsTag>();
                 var client = await CreateWordPressClient();
                 // The second argument asks WordPressPCL for an authenticated request, which is why
                 // a client with a token is obtained first.
@@ -65,8 +66,9 @@ namespace LORRIFEN.Services
                     item.id = tag.Id;
                     item.name = tag.Name;
                     item.description = tag.Description;
-                    cachedTags.Add(item);
+                    fetchedTags.Add(item);
                 }
+                cachedTags = fetchedTags;
             }
             return cachedTags;
         }

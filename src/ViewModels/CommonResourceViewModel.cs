@@ -57,25 +57,34 @@ namespace LORRIFEN.ViewModels
 
         /// <summary>
         /// Only the "File" and "Link" types do anything; other types and empty paths are ignored.
+        /// A failure to fetch the file or to read the address is logged.
         /// </summary>
         private async void OpenCommonResource(CommonResourceInfo itemClicked)
         {
-            if (itemClicked.resourceType == "File")
+            try
             {
-                if (string.IsNullOrEmpty(itemClicked.resourcePath))
-                    return;
+                if (itemClicked.resourceType == "File")
+                {
+                    if (string.IsNullOrEmpty(itemClicked.resourcePath))
+                        return;
 
-                // The resource path is used as the document store key.
-                var fileResult = await DocumentDataStore.GetItemAsync(itemClicked.resourcePath);
+                    // The resource path is used as the document store key.
+                    var fileResult = await DocumentDataStore.GetItemAsync(itemClicked.resourcePath);
 
-                await DocumentRenderHelper.RenderDocument(fileResult.filePath);
+                    await DocumentRenderHelper.RenderDocument(fileResult.filePath);
+                }
+                else if (itemClicked.resourceType == "Link")
+                {
+                    if (string.IsNullOrEmpty(itemClicked.resourcePath))
+                        return;
+
+                    await Launcher.OpenAsync(new Uri(itemClicked.resourcePath));
+                }
             }
-            else if (itemClicked.resourceType == "Link")
+            catch (Exception ex)
             {
-                if (string.IsNullOrEmpty(itemClicked.resourcePath))
-                    return;
-
-                await Launcher.OpenAsync(new Uri(itemClicked.resourcePath));
+                var Log = new ErrorLoggingService();
+                await Log.LogError(ex.Message, ex.StackTrace);
             }
         }
 
@@ -93,17 +102,24 @@ namespace LORRIFEN.ViewModels
                 IsFilling = true;               
                 IsBusy = true;
 
-                DocumentItems.Clear();
-
-                // Sorted before filtering, so the kept items stay in displayOrder.
-                var docs = (await CommonResourceDataStore.GetItemsAsync(forceRefresh)).OrderBy(x => x.displayOrder);
-                foreach (var item in docs)
+                try
                 {
-                    // Page names match regardless of case.
-                    if (item.displayPage.Equals(DisplayPage, StringComparison.InvariantCultureIgnoreCase))
-                        DocumentItems.Add(item);
-                }
+                    DocumentItems.Clear();
 
+                    // Sorted before filtering, so the kept items stay in displayOrder.
+                    var docs = (await CommonResourceDataStore.GetItemsAsync(forceRefresh)).OrderBy(x => x.displayOrder);
+                    foreach (var item in docs)
+                    {
+                        // Page names match regardless of case.
+                        if (string.Equals(item.displayPage, DisplayPage, StringComparison.InvariantCultureIgnoreCase))
+                            DocumentItems.Add(item);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    var Log = new ErrorLoggingService();
+                    await Log.LogError(ex.Message, ex.StackTrace);
+                }
                 IsBusy = false;
                 IsFilling = false;
             }

@@ -1,4 +1,5 @@
 using LORRIFEN.Models;
+using LORRIFEN.Services;
 using Microsoft.Maui.Controls;
 using System;
 using System.Collections.ObjectModel;
@@ -47,9 +48,8 @@ namespace LORRIFEN.ViewModels
                     DocumentFolderItems.Clear();
 
                     // Names starting with a letter come first, those starting with a digit after,
-                    // each group alphabetical. A null or empty fileType throws here and is
-                    // swallowed by the catch.
-                    var docs = (await DocumentDataStore.GetItemsAsync(forceRefresh)).OrderBy(x => char.IsDigit(x.fileType[0])).ThenBy(x => x.fileType);
+                    // each group alphabetical; an empty fileType counts as a letter.
+                    var docs = (await DocumentDataStore.GetItemsAsync(forceRefresh)).OrderBy(x => !string.IsNullOrEmpty(x.fileType) && char.IsDigit(x.fileType[0])).ThenBy(x => x.fileType);
                     foreach (var item in docs)
                     {
                         // Case-insensitive check so "Forms" and "forms" give one folder; the first
@@ -67,8 +67,12 @@ namespace LORRIFEN.ViewModels
                     IsFilling = false;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                IsBusy = false;
+                IsFilling = false;
+                var Log = new ErrorLoggingService();
+                await Log.LogError(ex.Message, ex.StackTrace);
             }
 
         }
@@ -79,7 +83,7 @@ namespace LORRIFEN.ViewModels
                 return;
 
             // The folder name becomes the FolderName query value on the document page.
-            await Shell.Current.GoToAsync($"{"DocumentPage"}?{nameof(DocumentViewModel.FolderName)}={item.displayName}");
+            await Shell.Current.GoToAsync($"{"DocumentPage"}?{nameof(DocumentViewModel.FolderName)}={Uri.EscapeDataString(item.displayName)}");
         }
     }
 }

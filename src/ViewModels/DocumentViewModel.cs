@@ -1,4 +1,5 @@
 using LORRIFEN.Models;
+using LORRIFEN.Services;
 using Microsoft.Maui.Controls;
 using System;
 using System.Collections.ObjectModel;
@@ -59,18 +60,25 @@ namespace LORRIFEN.ViewModels
                 IsFilling = true;
                 IsBusy = true;
 
-                DocumentItems.Clear();
-
-                // Newest documents first.
-                var docs = (await DocumentDataStore.GetItemsAsync(forceRefresh)).OrderByDescending(x => x.documentDate);
-                foreach (var item in docs)
+                try
                 {
-                    // Folder names compare case-insensitively, matching how folders were grouped.
-                    if (item.fileType.Equals(folderName, StringComparison.InvariantCultureIgnoreCase))                        
+                    DocumentItems.Clear();
 
-                    DocumentItems.Add(item);
+                    // Newest documents first.
+                    var docs = (await DocumentDataStore.GetItemsAsync(forceRefresh)).OrderByDescending(x => x.documentDate);
+                    foreach (var item in docs)
+                    {
+                        // Folder names compare case-insensitively, matching how folders were grouped.
+                        if (item.fileType.Equals(folderName, StringComparison.InvariantCultureIgnoreCase))                        
+
+                        DocumentItems.Add(item);
+                    }
                 }
-
+                catch (Exception ex)
+                {
+                    var Log = new ErrorLoggingService();
+                    await Log.LogError(ex.Message, ex.StackTrace);
+                }
                 IsBusy = false;
                 IsFilling = false;
             }
@@ -81,10 +89,18 @@ namespace LORRIFEN.ViewModels
             if (item == null)
                 return;
 
-            // The list item is re-fetched by its id to get the file path to open.
-            var fileResult = await DocumentDataStore.GetItemAsync(item.fileId.ToString());
+            try
+            {
+                // The list item is re-fetched by its id to get the file path to open.
+                var fileResult = await DocumentDataStore.GetItemAsync(item.fileId.ToString());
             
-            await DocumentRenderHelper.RenderDocument(fileResult.filePath);                        
+                await DocumentRenderHelper.RenderDocument(fileResult.filePath);                        
+            }
+            catch (Exception ex)
+            {
+                var Log = new ErrorLoggingService();
+                await Log.LogError(ex.Message, ex.StackTrace);
+            }
         }
     }
 }

@@ -1,4 +1,5 @@
 using LORRIFEN.Models;
+using LORRIFEN.Services;
 using Microsoft.Maui.Controls;
 using System;
 using System.Collections.ObjectModel;
@@ -52,32 +53,39 @@ namespace LORRIFEN.ViewModels
                 IsFilling = true;
                 IsBusy = true;
 
-                NewsItems.Clear();                
-
-                // A null category list means the category is not used to filter; sticky posts come
-                // first, then newest by date.
-                var tempNews = (await NewsDataStore.GetItemsAsync(forceRefresh))
-                    .Where(x => x.ContainsCategoryAndTag(null, new int[] { JOB_POSTING_TAG_ID }))
-                    .OrderByDescending(x => x.sticky)
-                    .ThenByDescending(x => x.date);
-
-                foreach (var item in tempNews)
+                try
                 {
-                    NewsItems.Add(item);
-                }
+                    NewsItems.Clear();                
 
-                // The first post is moved to the header so it is not shown twice; with no posts an
-                // empty post keeps the header binding non-null.
-                if (NewsItems.Count > 0)
-                {
-                    HeaderItem = NewsItems[0];
-                    NewsItems.RemoveAt(0);
-                }
-                else
-                {
-                    HeaderItem = new NewsPost();
-                }
+                    // A null category list means the category is not used to filter; sticky posts come
+                    // first, then newest by date.
+                    var tempNews = (await NewsDataStore.GetItemsAsync(forceRefresh))
+                        .Where(x => x.ContainsCategoryAndTag(null, new int[] { JOB_POSTING_TAG_ID }))
+                        .OrderByDescending(x => x.sticky)
+                        .ThenByDescending(x => x.date);
 
+                    foreach (var item in tempNews)
+                    {
+                        NewsItems.Add(item);
+                    }
+
+                    // The first post is moved to the header so it is not shown twice; with no posts an
+                    // empty post keeps the header binding non-null.
+                    if (NewsItems.Count > 0)
+                    {
+                        HeaderItem = NewsItems[0];
+                        NewsItems.RemoveAt(0);
+                    }
+                    else
+                    {
+                        HeaderItem = new NewsPost();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    var Log = new ErrorLoggingService();
+                    await Log.LogError(ex.Message, ex.StackTrace);
+                }
                 IsBusy = false;
                 IsFilling = false;
             }            

@@ -1,4 +1,5 @@
 using LORRIFEN.Models;
+using LORRIFEN.Services;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -36,28 +37,37 @@ namespace LORRIFEN.ViewModels
 
         /// <summary>
         /// This is async void because it is a command handler, so any exception from the store, the
-        /// renderer or the launcher is not returned to the caller. Types other than "File" and
-        /// "Link" do nothing.
+        /// renderer or the launcher is logged here rather than returned to the caller. Types other
+        /// than "File" and "Link" do nothing.
         /// </summary>
         private async void OpenCommonResource(CommonResourceInfo itemClicked)
         {
-            if (itemClicked.resourceType == "File")
+            try
             {
-                if (string.IsNullOrEmpty(itemClicked.resourcePath))
+                if (itemClicked.resourceType == "File")
                 {
-                    return;
+                    if (string.IsNullOrEmpty(itemClicked.resourcePath))
+                    {
+                        return;
+                    }
+                    var docResource = await DocumentDataStore.GetItemAsync(itemClicked.resourcePath);
+                    await DocumentRenderHelper.RenderDocument(docResource.filePath);
                 }
-                var docResource = await DocumentDataStore.GetItemAsync(itemClicked.resourcePath);
-                await DocumentRenderHelper.RenderDocument(docResource.filePath);
+                else if (itemClicked.resourceType == "Link")
+                {
+                    if (string.IsNullOrEmpty(itemClicked.resourcePath))
+                    {
+                        return;
+                    }
+                    // A resourcePath that is not an absolute URI makes the Uri constructor throw,
+                    // which the catch logs.
+                    await Microsoft.Maui.ApplicationModel.Launcher.OpenAsync(new System.Uri(itemClicked.resourcePath));
+                }
             }
-            else if (itemClicked.resourceType == "Link")
+            catch (Exception ex)
             {
-                if (string.IsNullOrEmpty(itemClicked.resourcePath))
-                {
-                    return;
-                }
-                // A resourcePath that is not an absolute URI makes the Uri constructor throw.
-                await Microsoft.Maui.ApplicationModel.Launcher.OpenAsync(new System.Uri(itemClicked.resourcePath));
+                var Log = new ErrorLoggingService();
+                await Log.LogError(ex.Message, ex.StackTrace);
             }
         }
 
@@ -73,23 +83,30 @@ namespace LORRIFEN.ViewModels
             {
                 this.IsFilling = true;
                 IsBusy = true;
-                // The list is cleared before fetching, so it stays empty while the store call is
-                // pending.
-                DocumentItems.Clear();
-
-                var items = await CommonResourceDataStore.GetItemsAsync(forceRefresh);
-
-                // Records are sorted by displayOrder before filtering, so the on-screen order
-                // follows displayOrder.
-                foreach (var item in from item in items orderby item.displayOrder select item)
+                try
                 {
-                    if (item.displayPage.Equals(HRWorkplaceSafetyHealthViewModel.DisplayPage,
-                                                StringComparison.InvariantCultureIgnoreCase))
+                    // The list is cleared before fetching, so it stays empty while the store call is
+                    // pending.
+                    DocumentItems.Clear();
+
+                    var items = await CommonResourceDataStore.GetItemsAsync(forceRefresh);
+
+                    // Records are sorted by displayOrder before filtering, so the on-screen order
+                    // follows displayOrder.
+                    foreach (var item in from item in items orderby item.displayOrder select item)
                     {
-                        DocumentItems.Add(item);
+                        if (string.Equals(item.displayPage, HRWorkplaceSafetyHealthViewModel.DisplayPage,
+                                          StringComparison.InvariantCultureIgnoreCase))
+                        {
+                            DocumentItems.Add(item);
+                        }
                     }
                 }
-
+                catch (Exception ex)
+                {
+                    var Log = new ErrorLoggingService();
+                    await Log.LogError(ex.Message, ex.StackTrace);
+                }
                 IsBusy = false;
                 IsFilling = false;
             }

@@ -63,8 +63,8 @@ namespace LORRIFEN.ViewModels
         }
 
         /// <summary>
-        /// Unlike the contact loaders there is no try here, so an exception from the data store
-        /// leaves IsFilling true and blocks every later refresh.
+        /// An exception from the data store is logged, and IsFilling is reset either way, so a
+        /// failed load does not block later refreshes.
         /// </summary>
         async Task FillNews(bool forceRefresh)
         {
@@ -72,24 +72,32 @@ namespace LORRIFEN.ViewModels
             {
                 IsFilling = true;
                 IsBusy = true;
-                NewsItems.Clear();
-                var allNews = await NewsDataStore.GetItemsAsync(forceRefresh);
-                // Example: a sticky post from last month comes before a non-sticky post from
-                // today.
-                var SortedNews = allNews.OrderByDescending(x => x.sticky).ThenByDescending(x => x.date);
-
-                foreach (var newsItem in SortedNews)
+                try
                 {
-                    NewsItems.Add(newsItem);
+                    NewsItems.Clear();
+                    var allNews = await NewsDataStore.GetItemsAsync(forceRefresh);
+                    // Example: a sticky post from last month comes before a non-sticky post from
+                    // today.
+                    var SortedNews = allNews.OrderByDescending(x => x.sticky).ThenByDescending(x => x.date);
+
+                    foreach (var newsItem in SortedNews)
+                    {
+                        NewsItems.Add(newsItem);
+                    }
+
+                    //Remove the first item and place it in a header:
+                    if (NewsItems.Count > 0)
+                    {
+                        HeaderItem = NewsItems[0];
+                        NewsItems.RemoveAt(0);
+                    } else
+                        HeaderItem = new NewsPost();
                 }
-
-                //Remove the first item and place it in a header:
-                if (NewsItems.Count > 0)
+                catch (Exception ex)
                 {
-                    HeaderItem = NewsItems[0];
-                    NewsItems.RemoveAt(0);
-                } else
-                    HeaderItem = new NewsPost();
+                    var Log = new ErrorLoggingService();
+                    await Log.LogError(ex.Message, ex.StackTrace);
+                }
                 IsBusy = false;
                 IsFilling = false;
             }

@@ -1,4 +1,5 @@
 using LORRIFEN.Models;
+using LORRIFEN.Services;
 using LORRIFEN.Views;
 using System;
 using System.Collections.ObjectModel;
@@ -46,8 +47,8 @@ namespace LORRIFEN.ViewModels
         }
 
         /// <summary>
-        /// There is no try here, so a data store failure leaves IsFilling true and blocks later
-        /// refreshes.
+        /// A data store failure is logged, and IsFilling is reset either way, so later refreshes
+        /// still run.
         /// </summary>
         async Task FillNews(bool forceRefresh)
         {
@@ -55,27 +56,34 @@ namespace LORRIFEN.ViewModels
             {
                 IsFilling = true;
                 IsBusy = true;
-                NewsItems.Clear();
-                var allNews = await NewsDataStore.GetItemsAsync(forceRefresh);
-
-                // No category constraint (null); a post matches when it has the tag id given in
-                // the array.
-                var filteredNews = allNews.Where(x => x.ContainsCategoryAndTag(null, new int[] { SAFETY_NEWS_TAG_ID }));
-                var sortedNews = filteredNews.OrderByDescending(x => x.sticky).ThenByDescending(x => x.date);
-
-                foreach (var newsItem in sortedNews)
+                try
                 {
-                    NewsItems.Add(newsItem);
+                    NewsItems.Clear();
+                    var allNews = await NewsDataStore.GetItemsAsync(forceRefresh);
+
+                    // No category constraint (null); a post matches when it has the tag id given in
+                    // the array.
+                    var filteredNews = allNews.Where(x => x.ContainsCategoryAndTag(null, new int[] { SAFETY_NEWS_TAG_ID }));
+                    var sortedNews = filteredNews.OrderByDescending(x => x.sticky).ThenByDescending(x => x.date);
+
+                    foreach (var newsItem in sortedNews)
+                    {
+                        NewsItems.Add(newsItem);
+                    }
+
+                    //Remove the first item and place it in a header:
+                    if (NewsItems.Count > 0)
+                    {
+                        HeaderItem = NewsItems[0];
+                        NewsItems.RemoveAt(0);
+                    } else
+                        HeaderItem = new NewsPost();
                 }
-
-                //Remove the first item and place it in a header:
-                if (NewsItems.Count > 0)
+                catch (Exception ex)
                 {
-                    HeaderItem = NewsItems[0];
-                    NewsItems.RemoveAt(0);
-                } else
-                    HeaderItem = new NewsPost();
-
+                    var Log = new ErrorLoggingService();
+                    await Log.LogError(ex.Message, ex.StackTrace);
+                }
                 IsBusy = false;
                 IsFilling = false;
             }

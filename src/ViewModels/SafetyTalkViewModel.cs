@@ -1,4 +1,5 @@
 using LORRIFEN.Models;
+using LORRIFEN.Services;
 using LORRIFEN.Views;
 using System;
 using System.Collections.ObjectModel;
@@ -47,8 +48,8 @@ namespace LORRIFEN.ViewModels
         }
 
         /// <summary>
-        /// An exception from the data store skips the flag reset below, so later loads would be
-        /// blocked.
+        /// An exception from the data store is logged, and the flags are reset either way, so
+        /// later loads still run.
         /// </summary>
         async Task FillNews(bool forceRefresh)
         {
@@ -56,26 +57,33 @@ namespace LORRIFEN.ViewModels
             {
                 IsFilling = true;
                 IsBusy = true;
-                NewsItems.Clear();
-                var allNews = await NewsDataStore.GetItemsAsync(forceRefresh);
-
-                // No category filter; a post qualifies by the single tag id in the array.
-                var filteredNews = allNews.Where(x => x.ContainsCategoryAndTag(null, new int[] { SAFETY_TALK_TAG_ID }));
-                var sortedNews = filteredNews.OrderByDescending(x => x.sticky).ThenByDescending(x => x.date);
-
-                foreach (var newsItem in sortedNews)
+                try
                 {
-                    NewsItems.Add(newsItem);
+                    NewsItems.Clear();
+                    var allNews = await NewsDataStore.GetItemsAsync(forceRefresh);
+
+                    // No category filter; a post qualifies by the single tag id in the array.
+                    var filteredNews = allNews.Where(x => x.ContainsCategoryAndTag(null, new int[] { SAFETY_TALK_TAG_ID }));
+                    var sortedNews = filteredNews.OrderByDescending(x => x.sticky).ThenByDescending(x => x.date);
+
+                    foreach (var newsItem in sortedNews)
+                    {
+                        NewsItems.Add(newsItem);
+                    }
+
+                    //Remove the first item and place it in a header:
+                    if (NewsItems.Count > 0)
+                    {
+                        HeaderItem = NewsItems[0];
+                        NewsItems.RemoveAt(0);
+                    } else
+                        HeaderItem = new NewsPost();
                 }
-
-                //Remove the first item and place it in a header:
-                if (NewsItems.Count > 0)
+                catch (Exception ex)
                 {
-                    HeaderItem = NewsItems[0];
-                    NewsItems.RemoveAt(0);
-                } else
-                    HeaderItem = new NewsPost();
-
+                    var Log = new ErrorLoggingService();
+                    await Log.LogError(ex.Message, ex.StackTrace);
+                }
                 IsBusy = false;
                 IsFilling = false;
             }

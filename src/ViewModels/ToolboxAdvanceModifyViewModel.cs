@@ -259,9 +259,9 @@ namespace LORRIFEN.ViewModels
                     HttpResponseMessage response = null;
 
 
-                    // Blocks on .Result, so this request holds the calling thread until the
-                    // response arrives.
-                    response = client.PostAsync(uriCall, content).Result;
+                    // Awaited, so the calling thread (the query setter's, the UI thread) is free
+                    // while the request is under way.
+                    response = await client.PostAsync(uriCall, content);
 
 
 

@@ -101,9 +101,9 @@ namespace LORRIFEN.ViewModels
 
                     }
 
-                    // Error is cleared even when the status code is not a success, so a failed
-                    // load shows an empty list with no message.
-                    Error = "";
+                    // Error is cleared after a success; a failed status shows the error with the
+                    // empty list.
+                    Error = response.IsSuccessStatusCode ? "" : "There was an error getting advances. Please try again and if the issue continues contact IT.";
                     OnPropertyChanged(nameof(Error));
 
                 }

@@ -77,8 +77,10 @@ namespace LORRIFEN.ViewModels
             }
             catch (Exception e)
             {
-                // Errors are swallowed here, and the list is left empty.
+                // Errors are logged, and the list is left empty.
                 var error = e.Message;
+                var Log = new ErrorLoggingService();
+                await Log.LogError(e.Message, e.StackTrace);
             }
 
         }

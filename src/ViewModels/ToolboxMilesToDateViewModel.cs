@@ -74,8 +74,10 @@ namespace LORRIFEN.ViewModels
             }
             catch (Exception e)
             {
-                // Exceptions are swallowed and not logged.
+                // Errors are logged, and the list is left empty.
                 var error = e.Message;
+                var Log = new ErrorLoggingService();
+                await Log.LogError(e.Message, e.StackTrace);
             }
 
         }

@@ -108,6 +108,8 @@ namespace LORRIFEN.ViewModels
                 Message = "";
 
                 OnPropertyChanged(nameof(Message));
+                Error = "";
+                OnPropertyChanged(nameof(Error));
 
                 // Keeps only the date part of each picker value, then adds the chosen times.
                 // Example: a start on the 3rd at 08:30 becomes the 3rd at 08:30.
@@ -250,7 +252,8 @@ namespace LORRIFEN.ViewModels
 
                 double dayDifference = difference.TotalDays;
 
-                // For the same day or a reversed range, VacPayRequest keeps its previous value.
+                // For the same day or a reversed range, no whole day is requested, so VacPayRequest
+                // is 0.
                 if (dayDifference > 0)
                 {
 
@@ -268,6 +271,11 @@ namespace LORRIFEN.ViewModels
                         VacPayRequest = VacPayAvailable;
 
                     }
+                    OnPropertyChanged(nameof(VacPayRequest));
+                }
+                else
+                {
+                    VacPayRequest = 0;
                     OnPropertyChanged(nameof(VacPayRequest));
                 }
 

@@ -15,10 +15,12 @@ static class App
 {
     public static readonly StringWriter Output = new();
     public static readonly Phone Phone;
+    static volatile bool _offline;
 
     static App()
     {
         var api = CompanyApiServer.Build(new[] { "--urls", "http://127.0.0.1:0" });
+        api.Use(async (http, next) => { if (_offline) http.Abort(); else await next(); });
         api.StartAsync().GetAwaiter().GetResult();
         Environment.SetEnvironmentVariable("LORRIFEN_API_SERVER", api.Urls.First());
         var data = Path.Combine(Path.GetTempPath(), "lorrifen-tests-" + Guid.NewGuid());
@@ -48,6 +50,32 @@ static class App
         Type("Password", password);
         Tap("Sign In");
         return WaitFor(Settled(), "=== News ===", "Incorrect", "Please enter", "Error signing in");
+    }
+
+    /// <summary>Runs an action while every call to the server loses its connection, as with no network.</summary>
+    public static void Offline(Action action)
+    {
+        _offline = true;
+        try { action(); }
+        finally { _offline = false; }
+    }
+
+    /// <summary>Pulls to refresh while the server can't be reached, then again once it can.</summary>
+    public static string RefreshAfterAnOutage()
+    {
+        Offline(() => Do("refresh"));
+        return Do("refresh");
+    }
+
+    /// <summary>What escaped to the phone's main thread while the action ran: on a phone, a crash.</summary>
+    public static string Escaped(Action action)
+    {
+        var errors = new StringWriter();
+        var before = Console.Error;
+        Console.SetError(errors);
+        try { action(); }
+        finally { Console.SetError(before); }
+        return errors.ToString();
     }
 
     /// <summary>Reads the screen until it shows one of these texts, for what ends after a slow call.</summary>

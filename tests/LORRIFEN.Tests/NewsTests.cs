@@ -1,3 +1,6 @@
+using LORRIFEN.Models;
+using LORRIFEN.Services;
+
 namespace LORRIFEN.Tests;
 
 public class NewsTests
@@ -15,6 +18,18 @@ public class NewsTests
         Assert.Contains("By Rachel Wong", article);
         Assert.Contains("December 10, 2026", article);
         Assert.Contains("#company", article);
+        App.Do("back");
+        Assert.Equal(news, App.RefreshAfterAnOutage());
+    }
+
+    [Fact]
+    public void Tags_AfterAFailedFetch_StillShowOnArticles()
+    {
+        App.SignIn("jane.driver", "Driver2026");
+        var tags = DependencyService.Get<IDataStore<NewsTag>>();
+        App.Offline(() => Assert.ThrowsAny<Exception>(() => App.Phone.Get(() => tags.GetItemsAsync(true)).GetAwaiter().GetResult()));
+        App.Do("refresh");
+        Assert.Contains("#company", App.TapItem("Holiday schedule"));
     }
 
     [Fact]
@@ -26,10 +41,12 @@ public class NewsTests
         Assert.Contains("Winter driving talk", talk);
         Assert.Contains("Pre-trip inspection talk", talk);
         Assert.DoesNotContain("Road closure update", talk);
+        Assert.Equal(talk, App.RefreshAfterAnOutage());
         App.Do("back");
         var safetyNews = App.Tap("Safety News");
         Assert.Contains("New safety award", safetyNews);
         Assert.Contains("Road closure update", safetyNews);
         Assert.DoesNotContain("Winter driving talk", safetyNews);
+        Assert.Equal(safetyNews, App.RefreshAfterAnOutage());
     }
 }

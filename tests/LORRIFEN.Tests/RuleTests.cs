@@ -34,6 +34,7 @@ public class RuleTests
 
         App.Phone.Run(() => { model.EndDate = model.StartDate; model.Submit.Execute(null); });
         Assert.Equal("Request failed. Start Date must start before End Date", model.Error);
+        Assert.Equal(0m, model.VacPayRequest);
     }
 
     [Fact]

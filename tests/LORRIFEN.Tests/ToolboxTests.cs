@@ -1,3 +1,7 @@
+using System.Net;
+using System.Net.Sockets;
+using LORRIFEN.ViewModels;
+
 namespace LORRIFEN.Tests;
 
 public class ToolboxTests
@@ -91,5 +95,28 @@ public class ToolboxTests
         App.Do("back");
         var cleared = App.Tap("Clear Advance Tractor T201");
         Assert.DoesNotContain("1500", cleared);
+
+        App.Phone.Run(() => Preferences.Set("Token", "expired"));
+        Assert.Contains("There was an error getting advances", App.Do("refresh"));
+    }
+
+    [Fact]
+    public void AdvancePage_KeepsThePhoneResponsiveWhileTheAdvanceLoads()
+    {
+        var silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        var server = Environment.GetEnvironmentVariable("LORRIFEN_API_SERVER");
+        Environment.SetEnvironmentVariable("LORRIFEN_API_SERVER", "http://" + silent.LocalEndpoint);
+        try
+        {
+            var opening = Task.Run(() => App.Phone.Get(() =>
+                new ToolboxAdvanceModifyViewModel { PrimaryKeyQuery = Guid.NewGuid().ToString(), TractorNumbQuery = "T200" }));
+            Assert.True(opening.Wait(TimeSpan.FromSeconds(10)), "the main thread waited for the server's answer");
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("LORRIFEN_API_SERVER", server);
+            silent.Stop();
+        }
     }
 }
