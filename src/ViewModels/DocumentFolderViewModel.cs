@@ -48,8 +48,9 @@ namespace LORRIFEN.ViewModels
                     DocumentFolderItems.Clear();
 
                     // Names starting with a letter come first, those starting with a digit after,
-                    // each group alphabetical; an empty fileType counts as a letter.
-                    var docs = (await DocumentDataStore.GetItemsAsync(forceRefresh)).OrderBy(x => !string.IsNullOrEmpty(x.fileType) && char.IsDigit(x.fileType[0])).ThenBy(x => x.fileType);
+                    // each group alphabetical; an empty fileType counts as a letter. A null fileType
+                    // throws here, and the catch logs it.
+                    var docs = (await DocumentDataStore.GetItemsAsync(forceRefresh)).OrderBy(x => x.fileType.Length > 0 && char.IsDigit(x.fileType[0])).ThenBy(x => x.fileType);
                     foreach (var item in docs)
                     {
                         // Case-insensitive check so "Forms" and "forms" give one folder; the first
